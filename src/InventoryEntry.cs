@@ -1,0 +1,51 @@
+using UnityEngine;
+
+public class InventoryEntry : MonoBehaviour {
+    [EnumBit]
+    public PowerupModifier powerUp;
+    public ItemType itemType;
+    public WeaponName weaponName;
+    public Renderer objRenderer;
+
+    public float attackSpeed;
+    public float damageOptimum;
+    public float damageMid;
+    public float damageTerrible;
+    public float rangeModifier;
+
+    public float healthMod;
+    public float staminaMod;
+    public float speedMod;
+
+    private float[ ] modifiers;
+
+    public float[ ] Modifiers {
+        get { return modifiers; }
+    }
+
+    void Start ( ) {
+        // Slots are health 0, stamina 1, speed 2; Modifiers stays null until Start runs.
+        modifiers = new float[3];
+        modifiers [ 0 ] = healthMod;
+        modifiers [ 2 ] = speedMod;
+        modifiers [ 1 ] = staminaMod;
+        if ( objRenderer == null ) {
+            objRenderer = GetComponentInChildren<Renderer> ( );
+        }
+    }
+
+    void Update ( ) {
+
+    }
+
+    void OnTriggerStay(Collider v) {
+        // Pickup needs Use released inside the trigger; the collider is then disabled so the item
+        // is taken once.
+        if ( Input.GetButtonUp ( "Use" ) ) {
+            Messenger.Broadcast<InventoryEntry> ( "ItemPickup", this );
+            collider.enabled = false;
+            objRenderer.enabled = false;
+        }
+    }
+   
+}

@@ -1,0 +1,119 @@
+using UnityEngine;
+
+[RequireComponent (typeof (Rigidbody))]
+[RequireComponent (typeof (CharacterController))]
+public class PlayerMain : MonoBehaviour {
+
+    private Vector3 _lastDirection;
+
+    [SerializeField]
+    private float _currentSpeed;
+    [SerializeField]
+    private CharacterController _controller;
+    [SerializeField]
+    private PlayerAttributes _playerAttributes;
+    [SerializeField]
+    private Animation _animation;
+	
+    public GameObject weaponLess;
+    public GameObject weaponAxe;
+    public GameObject weaponCross;
+    public GameObject weaponKnife;
+    public GameObject currentState;
+
+    private string assetPath = "Assets/scripts/Player/PlayerAttributes.asset";
+
+    /// <summary>
+    /// Static so picked-up items carry across scene loads; created only while still null.
+    /// </summary>
+    public static Inventory _inventory = null;
+
+    #region MonoBehaviour
+
+    void Start () {
+        weaponLess.SetActive(true);
+        // currentState starts null, so the unarmed model is never hidden by the first weapon
+        // pickup.
+        currentState = null;
+        weaponAxe.SetActive(false);
+        weaponCross.SetActive(false);
+        weaponKnife.SetActive(false);
+
+        _controller = GetComponent<CharacterController> ( );
+
+        // Loaded once; later PlayerMain instances reuse the shared asset.
+        if ( PlayerAttributes.Instance == null ) {
+            _playerAttributes = (PlayerAttributes)Resources.LoadAssetAtPath ( assetPath , typeof ( PlayerAttributes ) );
+            PlayerAttributes.Instance = _playerAttributes;
+        }
+
+        if ( _inventory == null ) {
+            _inventory = new Inventory ( );
+        }
+
+        // Receives every ItemPickup broadcast sent by InventoryEntry.
+        Messenger.AddListener<InventoryEntry> ( "ItemPickup" , ItemPickup );
+        _animation = GetComponentInChildren<Animation> ( );
+    }
+	
+    void Update () {
+        Vector3 _direction;
+        _direction = new Vector3();
+        _direction.y = 0.0f;
+        _direction.x = Input.GetAxis ( "Vertical" );
+        _direction.z = Input.GetAxis ( "Horizontal") * -1.0f;
+        _direction.Normalize ( );
+
+        _currentSpeed += _inventory.GetTotalModifier ( PowerupModIndex.SpeedIdx );
+
+        if ( _direction != Vector3.zero ) {
+            _controller.transform.forward = _direction;
+            // StopAll makes run and idle clips replace whatever was playing.
+            _animation.Play ( "Ch_Run_Hero" , PlayMode.StopAll );
+        }
+        else {
+            _animation.Play ( "Ch_Idle" , PlayMode.StopAll );
+        }
+        _direction.y = Physics.gravity.y;
+        _controller.Move ( _direction * _currentSpeed * Time.deltaTime );
+    }
+
+    private void ItemPickup(InventoryEntry sender) {
+        // Item types other than Powerup and Weapon are ignored.
+        switch ( sender.itemType ) {
+        case ItemType.Powerup:
+            _inventory.AddPowerUp ( sender );
+            break;
+        case ItemType.Weapon:
+            switch ( sender.weaponName ) {
+            case WeaponName.Axe:
+                // Shows the new model before hiding the previous one; unknown weapon names change
+                // no model but still become the inventory weapon.
+                if ( weaponAxe )
+                    weaponAxe.SetActive(true);
+                if(currentState != null)
+                    currentState.SetActive(false);
+                currentState = weaponAxe;
+                break;
+            case WeaponName.Cross:
+                if ( weaponCross )
+                    weaponCross.SetActive(true);
+                if(currentState != null)
+                    currentState.SetActive(false);
+                currentState = weaponCross;
+                break;
+            case WeaponName.Knife:
+                if ( weaponKnife )
+                    weaponKnife.SetActive(true);
+                if(currentState != null)
+                    currentState.SetActive(false);
+                currentState = weaponKnife;
+                break;
+            }
+            _inventory.Weapon = sender;
+            break;
+        }
+
+    }
+    #endregion
+}
