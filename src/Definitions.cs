@@ -50,3 +50,16 @@ public enum PowerupModifier
 	Stamina = 4,
 
 }
+
+/// <summary>
+/// Tags and shared values of the game.
+/// </summary>
+public static class Definitions
+{
+	public const string MAIN_CHARACTER_TAG = "Player";
+	public const string POOLING_CONTROLLER_TAG = "PoolingController";
+	public const string ENEMY_ZOMBIE_TAG = "Zombie";
+	public const string ENEMY_DRACULA_TAG = "Dracula";
+	public const string ENEMY_JSON_TAG = "Json";
+	public const float MIN_DISTANCE_FOR_PLAYER_TO_CREATE_ENEMY = 5.0f;
+}

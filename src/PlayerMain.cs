@@ -64,7 +64,7 @@ public class PlayerMain : MonoBehaviour {
         _direction.z = Input.GetAxis ( "Horizontal") * -1.0f;
         _direction.Normalize ( );
 
-        _currentSpeed += _inventory.GetTotalModifier ( PowerupModIndex.SpeedIdx );
+        float _speed = _currentSpeed + _inventory.GetTotalModifier ( PowerupModIndex.SpeedIdx );
 
         if ( _direction != Vector3.zero ) {
             _controller.transform.forward = _direction;
@@ -75,7 +75,7 @@ public class PlayerMain : MonoBehaviour {
             _animation.Play ( "Ch_Idle" , PlayMode.StopAll );
         }
         _direction.y = Physics.gravity.y;
-        _controller.Move ( _direction * _currentSpeed * Time.deltaTime );
+        _controller.Move ( _direction * _speed * Time.deltaTime );
     }
 
     private void ItemPickup(InventoryEntry sender) {
