@@ -47,7 +47,6 @@ namespace UnityEngine {
     }
 
     public static class Debug {
-        public static void Log(object pMessage) => Console.WriteLine ( pMessage );
         public static void LogWarning(object pMessage) => Console.WriteLine ( "Warning: " + pMessage );
         public static void LogError(object pMessage) => Console.WriteLine ( "Error: " + pMessage );
     }
@@ -90,7 +89,6 @@ namespace UnityEngine {
     }
 
     public enum PlayMode {
-        StopSameLayer,
         StopAll
     }
 
