@@ -112,10 +112,7 @@ namespace UnityEngine {
         }
 
         private static void Destroy(GameObject pObject) {
-            if ( pObject.activeSelf ) {
-                pObject.activeSelf = false;
-                Disable ( pObject );
-            }
+            pObject.SetActive ( false );
             pObject._destroyed = true;
             GameObject._all.Remove ( pObject );
         }
