@@ -32,9 +32,8 @@ public class PlayerMain : MonoBehaviour {
 
     void Start () {
         weaponLess.SetActive(true);
-        // currentState starts null, so the unarmed model is never hidden by the first weapon
-        // pickup.
-        currentState = null;
+        // The unarmed model is the one held, so the first weapon pickup hides it.
+        currentState = weaponLess;
         weaponAxe.SetActive(false);
         weaponCross.SetActive(false);
         weaponKnife.SetActive(false);
@@ -87,26 +86,26 @@ public class PlayerMain : MonoBehaviour {
         case ItemType.Weapon:
             switch ( sender.weaponName ) {
             case WeaponName.Axe:
-                // Shows the new model before hiding the previous one; unknown weapon names change
-                // no model but still become the inventory weapon.
-                if ( weaponAxe )
-                    weaponAxe.SetActive(true);
+                // Hides the previous model before showing the new one, so the same weapon stays
+                // shown; unknown weapon names change no model but still become the inventory weapon.
                 if(currentState != null)
                     currentState.SetActive(false);
+                if ( weaponAxe )
+                    weaponAxe.SetActive(true);
                 currentState = weaponAxe;
                 break;
             case WeaponName.Cross:
-                if ( weaponCross )
-                    weaponCross.SetActive(true);
                 if(currentState != null)
                     currentState.SetActive(false);
+                if ( weaponCross )
+                    weaponCross.SetActive(true);
                 currentState = weaponCross;
                 break;
             case WeaponName.Knife:
-                if ( weaponKnife )
-                    weaponKnife.SetActive(true);
                 if(currentState != null)
                     currentState.SetActive(false);
+                if ( weaponKnife )
+                    weaponKnife.SetActive(true);
                 currentState = weaponKnife;
                 break;
             }

@@ -193,6 +193,9 @@ public class GameTests {
         Use ( );
         Assert.Equal ( WeaponName.Axe, PlayerMain._inventory.Weapon.weaponName );
         Assert.True ( _player.weaponAxe.activeSelf );
+        Assert.False ( _player.weaponLess.activeSelf );
+        Messenger.Broadcast ( "ItemPickup", PlayerMain._inventory.Weapon );
+        Assert.True ( _player.weaponAxe.activeSelf );
 
         Input.SetAxis ( "Vertical", 0f );
         Play.Wait ( 9.5f );
