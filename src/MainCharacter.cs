@@ -38,7 +38,7 @@ public class MainCharacter : MonoBehaviour {
         }
     }
 
-    void FixedUpdate ( ) {
+    void Update ( ) {
         // Attacks trigger on button release, not press.
         if ( Input.GetButtonUp ( "Use" ) ) {
             if ( _attackAction ) {

@@ -123,7 +123,6 @@ public static class Play {
         GameObject _level = new GameObject ( SCENES [ pLevel ] );
         _cameras = new[ ] { Add<Camera> ( _level, "Main Camera", 0f, -6f ) };
         GameObject _hero = Hero ( _level );
-        // Before MainCharacter, so that a frame's Attack clip follows its Idle.
         CharacterMovement _movement = _hero.AddComponent<CharacterMovement> ( );
         MainCharacter _character = _hero.AddComponent<MainCharacter> ( );
         KillableObject _life = _hero.AddComponent<KillableObject> ( );
