@@ -83,11 +83,11 @@ public class SpawnPoint : MonoBehaviour
 
         if (!_mainCharacter)
         {
-            var character = MainCharacter.GetMainCharacter(_spawnEnemyType).transform;
+            var character = MainCharacter.GetMainCharacter(_spawnEnemyType);
 
             if (character)
             {
-                _mainCharacter = character;
+                _mainCharacter = character.transform;
             }
 
             if (!_mainCharacter)

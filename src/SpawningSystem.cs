@@ -44,15 +44,14 @@ public class SpawningSystem : MonoBehaviour
             // Derived from the already lowered refresh rate, not the old spawn rate; with 1 it
             // clamps to 0.5.
             _spawnPointsRate = Mathf.Max(0.5f, _enemiesRefreshTargetRate - 2f);
-            
-            // Rounds only advance once already above 1, so the value 1 never triggers scaling.
-            _numberRounds++;
         }
+        // Each start is a new round, so scaling begins with the second.
+        _numberRounds++;
         
         
         if (!_mainCharecter)
         {
-            var character = MainCharacter.GetMainCharacter(_enemyType).gameObject;
+            var character = MainCharacter.GetMainCharacter(_enemyType);
 
             if (character)
             {
@@ -72,7 +71,7 @@ public class SpawningSystem : MonoBehaviour
     void GenerateEnemy()
     {
         var selectedPoint = CalculatePoint();
-        var myEnemy = selectedPoint.Spawn();
+        var myEnemy = selectedPoint ? selectedPoint.Spawn() : null;
 
         if (myEnemy)
         {
@@ -94,7 +93,7 @@ public class SpawningSystem : MonoBehaviour
     }
 
     /// <summary>
-    /// Uniform pick; returns null with no points, which GenerateEnemy then dereferences.
+    /// Uniform pick; returns null with no points, when GenerateEnemy spawns nothing.
     /// </summary>
     protected virtual SpawnPoint CalculatePoint()
     {

@@ -182,6 +182,10 @@ public class GameTests {
         Play.Wait ( 0.1f );
         Assert.Equal ( 3, Enemies ( ).Length );
         Assert.True ( _killed.IsEnemyOnAction );
+
+        _hero.transform.root.GetComponentInChildren<SpawningSystem> ( ).StartGenerating ( );
+        Play.Wait ( 2f );
+        Assert.True ( Enemies ( ).Length > 3 );
     }
 
     [Fact]
