@@ -6,7 +6,7 @@ public class RoomController : LevelController {
     /// Shared story index across room visits; it selects the TV material and the next level type,
     /// wrapping at 3.
     /// </summary>
-    public static int i = 0;
+    public static int _storyIndex = 0;
 
     public Camera tvCamera;
     public Light tvLight;
@@ -19,11 +19,11 @@ public class RoomController : LevelController {
     }
 
     private void PutCameraOnTV() {
-        // tv_stories needs at least three entries, since i runs 0 to 2.
-        if ( i >= 3 ){
-            i = 0;
+        // tv_stories needs at least three entries, since the story index runs 0 to 2.
+        if ( _storyIndex >= 3 ){
+            _storyIndex = 0;
         }
-        tvScreen.material = tv_stories[i];
+        tvScreen.material = tv_stories[_storyIndex];
         tvCamera.enabled = true;
         mainCamera.enabled = false;
         Vector3 position = tvCamera.transform.position;
@@ -45,12 +45,12 @@ public class RoomController : LevelController {
     }
 
     private void RelinquishControl() {
-        if ( i == 3 ) {
-            i = 0;
+        if ( _storyIndex == 3 ) {
+            _storyIndex = 0;
         }
-        // Casts i to LEVEL_TYPE, so the first three enum values set the level order.
-        _navigationCOntroller.GoToLevel ( (SceneController.LEVEL_TYPE) i );
-        i++;
+        // Casts the story index to LEVEL_TYPE, so the first three enum values set the level order.
+        _navigationCOntroller.GoToLevel ( (SceneController.LEVEL_TYPE) _storyIndex );
+        _storyIndex++;
     }
 
     public override void ActivateLevel() {

@@ -9,7 +9,7 @@ using Xunit;
 public class GameTests {
     /// <summary>Starts at a scene with the game's shared statics as a new run has them.</summary>
     private static GameObject Start(string pScene, int pStory = 0) {
-        RoomController.i = pStory;
+        RoomController._storyIndex = pStory;
         LevelController._ingameCurrentTime = 30.0f;
         PlayerMain._inventory = null;
         PlayerAttributes.Instance = null;
@@ -52,7 +52,7 @@ public class GameTests {
         Assert.Equal ( "Test_Input", Application.loadedLevelName );
         Play.Wait ( 0.2f );
         Assert.Equal ( "Zombie_Level", Application.loadedLevelName );
-        Assert.Equal ( 1, RoomController.i );
+        Assert.Equal ( 1, RoomController._storyIndex );
     }
 
     [Fact]
