@@ -38,7 +38,7 @@ public class InventoryEntry : MonoBehaviour {
 
     }
 
-    void OnTriggerStay(Collider v) {
+    void OnTriggerStay(Collider pOther) {
         // Pickup needs Use released inside the trigger; the collider is then disabled so the item
         // is taken once.
         if ( Input.GetButtonUp ( "Use" ) ) {

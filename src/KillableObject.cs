@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class KillableObject : MonoBehaviour {
 
-    public delegate void OnElememtDead();
+    public delegate void OnElementDead();
     public delegate void OnElementHit();
 
     [SerializeField]
@@ -16,7 +16,7 @@ public class KillableObject : MonoBehaviour {
     /// </summary>
     private bool _isDead = true;  
 
-    protected OnElememtDead _deadCallback;
+    protected OnElementDead _deadCallback;
     protected OnElementHit _hitCallback;
 
     public bool IsDead {
@@ -40,7 +40,7 @@ public class KillableObject : MonoBehaviour {
         }
     }
 
-    public void Initialize(float pHealth, OnElememtDead pDeadCallBack, OnElementHit pHitCallBack) {
+    public void Initialize(float pHealth, OnElementDead pDeadCallBack, OnElementHit pHitCallBack) {
         _deadCallback = pDeadCallBack;
         _hitCallback = pHitCallBack;
         _health = pHealth;
@@ -52,7 +52,7 @@ public class KillableObject : MonoBehaviour {
     /// <summary>
     /// Uses the serialized health as the starting value.
     /// </summary>
-    public void Initialize(OnElememtDead pDeadCallBack, OnElementHit pHitCallBack) {
+    public void Initialize(OnElementDead pDeadCallBack, OnElementHit pHitCallBack) {
         Initialize ( _health, pDeadCallBack, pHitCallBack );
     }
 

@@ -12,7 +12,7 @@ public class SpawningSystem : MonoBehaviour
     [SerializeField] private float _spawnPointsRate = 1f;
     [SerializeField] private float _enemiesRefreshTargetRate = 1f;
     [SerializeField] private float _maxNumberOfEnemies;
-    private float _spawnedEnememies;
+    private float _spawnedEnemies;
     [SerializeField] private Transform _mainCharecter;
     private bool _isActive;
 
@@ -28,7 +28,7 @@ public class SpawningSystem : MonoBehaviour
     {
         // A spawn attempt may fail on distance or cool-down; the count only rises when an enemy is
         // returned.
-        if (_isActive && _spawnedEnememies < _maxNumberOfEnemies)
+        if (_isActive && _spawnedEnemies < _maxNumberOfEnemies)
         {
             GenerateEnemy();
         }
@@ -76,7 +76,7 @@ public class SpawningSystem : MonoBehaviour
         if (myEnemy)
         {
             myEnemy.ActivateEnemy(this, _enemiesRefreshTargetRate, _mainCharacterKillableObject);
-            _spawnedEnememies++;
+            _spawnedEnemies++;
         }
     }
 
@@ -85,8 +85,8 @@ public class SpawningSystem : MonoBehaviour
     /// </summary>
     public void EnemyDied()
     {
-        if (_spawnedEnememies > 0) _spawnedEnememies--;
-        else if (_spawnedEnememies < 0)
+        if (_spawnedEnemies > 0) _spawnedEnemies--;
+        else if (_spawnedEnemies < 0)
         {
             Debug.LogWarning("There is someting wromg with spawning of the enemies");
         }
