@@ -39,7 +39,7 @@ public class SpawningSystem : MonoBehaviour
         if (_numberRounds > 1)
         {
             // Example: a cap of 10 in round 2 becomes 10 + 5 * 2 = 20.
-            _maxNumberOfEnemies += ((int)5 * (int)_numberRounds);
+            _maxNumberOfEnemies += 5 * _numberRounds;
             _enemiesRefreshTargetRate = Mathf.Max(0.1f,_enemiesRefreshTargetRate - 2f);
             // Derived from the already lowered refresh rate, not the old spawn rate; with 1 it
             // clamps to 0.5.
