@@ -57,8 +57,7 @@ public class Inventory {
                 break;
         }
         foreach(InventoryEntry _powerUp in _modifiers) {
-            // Modifiers is indexed by the enum value, so PowerupModIndex values must match the
-            // order InventoryEntry.Start fills: health 0, stamina 1, speed 2.
+            // Modifiers is indexed by PowerupModIndex, as InventoryEntry.Start fills it.
             _result += _powerUp.Modifiers [ (int)_type ];
         }
 

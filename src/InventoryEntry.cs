@@ -24,11 +24,11 @@ public class InventoryEntry : MonoBehaviour {
     }
 
     void Start ( ) {
-        // Slots are health 0, stamina 1, speed 2; Modifiers stays null until Start runs.
-        modifiers = new float[3];
-        modifiers [ 0 ] = healthMod;
-        modifiers [ 2 ] = speedMod;
-        modifiers [ 1 ] = staminaMod;
+        // Slots follow PowerupModIndex; Modifiers stays null until Start runs.
+        modifiers = new float[(int)PowerupModIndex.NumModifiers];
+        modifiers [ (int)PowerupModIndex.HealthIdx ] = healthMod;
+        modifiers [ (int)PowerupModIndex.SpeedIdx ] = speedMod;
+        modifiers [ (int)PowerupModIndex.StaminaIdx ] = staminaMod;
         if ( objRenderer == null ) {
             objRenderer = GetComponentInChildren<Renderer> ( );
         }
