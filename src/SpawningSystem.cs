@@ -93,7 +93,7 @@ public class SpawningSystem : MonoBehaviour
     }
 
     /// <summary>
-    /// Uniform pick; returns null with no points, when GenerateEnemy spawns nothing.
+    /// Uniform pick; returns null with no points, and GenerateEnemy then spawns nothing.
     /// </summary>
     protected virtual SpawnPoint CalculatePoint()
     {
